@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class ParticleSystemAutoDestroy : MonoBehaviour {
+
+    private ParticleSystem ps;
+
+    public void Start()
+    {
+        ps = GetComponent<ParticleSystem>();
+    }
+
+    public void Update()
+    {
+        if (ps)
+        {
+            if (!ps.IsAlive() )
+            {
+                Destroy(gameObject);
+            }
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+}
