@@ -2,6 +2,13 @@ using UnityEngine;
 
 public class AudioController : MonoBehaviour
 {
+    // Index of each sound effect's clip in soundEffects
+    public enum _EffectIndex
+    {
+        Click_Spin, Click_Reconnect, Sp, Reveal, Good, High, Cash, Unreal, Awesome, Award, Perfect, Execellent,
+        Spin_Med, Spin_Med_Sucess, Spin_Bad_Start, Spin_Bad_End, Gameover
+    }
+
     private bool muteLevelAudio;
     private bool muteSoundEffects;
 

@@ -63,6 +63,25 @@ public class ScoreController : MonoBehaviour
                                             SuccessfullServerRequest, UnssuccesfullServerRequest));
     }
 
+    public class SpinRequest : ServerRequestBody
+    {
+        public SpinnerController.SpinnerType type;
+        public int value;
+        public int multiplier;
+
+        public void Initialize(SpinnerController.SpinnerType type, int value, int multiplier)
+        {
+            this.type = type;
+            this.value = value;
+            this.multiplier = multiplier;
+        }
+
+        public override string GetJsonRequestBody()
+        {
+            return JsonUtility.ToJson(this);
+        }
+    }
+
     // Same as Unsuccessfull, but essentially just removes it without changing the message.
     // Used in regards to Energy receiving Callbacks in order to resolve shut the dialog for everyone.
     public void HideUnsuccessfullRequestDialog()

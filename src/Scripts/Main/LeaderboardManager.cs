@@ -461,6 +461,11 @@ public class MyJSON
         return defaultValue;
     }
 
+    public int GetInt()
+    {
+        return GetInt(0);
+    }
+
     public void Add(string key, MyJSON value)
     {
         if (this.jsonObject != null)
