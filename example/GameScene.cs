@@ -136,6 +136,9 @@ public class GameScene
         score.goodMedSelectedAnimationPrefab = popup.AddComponent<GoodMedSelectedAnimation>();
         score.goodMedSelectedAnimationPrefab.randomXRange = new Vector2(-1f, 1f);
         score.goodMedSelectedAnimationPrefab.randomYRange = new Vector2(-1f, 1f);
+        score.goodMedSelectedAnimationPrefab.minSpeed = 800f;
+        score.goodMedSelectedAnimationPrefab.maxSpeed = 1200f;
+        scoreObj.transform.localPosition = new Vector3(0f, 800f, 0f);
 
         GameObject multiplierObj = Node("Multiplier", hud.transform);
         game.multiplierController = multiplierObj.AddComponent<MultiplierController>();
@@ -144,9 +147,11 @@ public class GameScene
         game.multiplierController.textValue = Label("MultiplierValue", multiplierObj.transform, "1.00");
 
         GameObject energyObj = Node("Energy", hud.transform);
+        energyObj.transform.localPosition = new Vector3(-400f, 800f, 0f);
         energy = game.energyController = energyObj.AddComponent<EnergyController>();
         energy.animator = energyObj.AddComponent<Animator>();
         energy.energyIconRectT = (RectTransform)Node("EnergyIcon", energyObj.transform).transform;
+        energy.energyIconRectT.gameObject.AddComponent<Image>();
         energy.energyText = Label("EnergyValue", energyObj.transform, "0");
         energy.energyTimerText = Label("EnergyTimer", energyObj.transform, "");
         energy.energyTimerText.gameObject.SetActive(false);
@@ -284,7 +289,7 @@ public class GameScene
     void BuildSettings()
     {
         settingsWindow = Node("SettingsWindow", settings.transform, false);
-        settingsWindow.AddComponent<ObjectSorter>();
+        settings.gameObject.AddComponent<ObjectSorter>();
         Transform window = settingsWindow.transform;
         Localized("NicknameLabel", window, LanguageManager._string.nickname);
         settings.nicknameInput = Input("NicknameInput", window);
@@ -312,7 +317,7 @@ public class GameScene
     {
         game.optionsButton.GetComponent<AudioTrigger>().TrigerSoundEffect((int)AudioController._EffectIndex.Click_Spin);
         settingsWindow.SetActive(true);
-        settingsWindow.GetComponent<ObjectSorter>().MoveToFront();
+        settings.GetComponent<ObjectSorter>().MoveToFront();
         settings.DisplaySettings();
     }
 
@@ -323,12 +328,18 @@ public class GameScene
         energy.bonusEnergyLoadIcon = Node("LoadingIcon", panel);
         energy.bonusEnergyRewardIcon = Node("RewardIcon", panel);
         energy.bonusFailedIcon = Node("FailedIcon", panel);
+        foreach (GameObject icon in new[] { energy.bonusEnergyLoadIcon, energy.bonusEnergyRewardIcon, energy.bonusFailedIcon })
+        {
+            icon.AddComponent<Image>();
+        }
         energy.bonusEnergyMessage = Label("Message", panel, "");
         bonusCloseButton = MakeButton("CloseBonus", panel, null, () => energy.CloseRewardAdPanel());
         energy.bonusEnergyClosePanelBtn = bonusCloseButton.gameObject;
         GameObject flying = Node("FlyingEnergy", prefabs);
         flying.AddComponent<Image>();
         energy.energyAnimationPrefab = flying.AddComponent<EnergyAnimation>();
+        energy.energyAnimationPrefab.minSpeed = 800f;
+        energy.energyAnimationPrefab.maxSpeed = 1200f;
     }
 
     static GameObject Node(string name, Transform parent, bool active = true)

@@ -101,7 +101,10 @@ public class GameServer
 
     public void Stop()
     {
-        listener.Close();
+        if (listener.IsListening)
+        {
+            listener.Close();
+        }
     }
 
     async Task Serve()

@@ -110,8 +110,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float pitch = 1f;
         public bool loop;
-        public float volume = 1f;
         public bool mute;
+        float level = 1f;
         bool playing;
         float startTime;
         float pausedAt;
@@ -119,6 +119,12 @@ namespace UnityEngine
         float Elapsed
         {
             get { return (Time.time - startTime) * pitch; }
+        }
+
+        public float volume
+        {
+            get { return level; }
+            set { level = Mathf.Clamp01(value); }
         }
 
         public bool isPlaying
