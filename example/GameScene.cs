@@ -540,7 +540,7 @@ public class GameScene
         string color = image != null && ColorName(image.color) != "#FFFFFF" ? " " + ColorName(image.color) : "";
         if (obj.GetComponent<Text>() is Text text && text.text.Length > 0)
         {
-            screen.AppendLine(obj.name + ": " + text.text);
+            screen.AppendLine((obj.name == "Label" || obj.name == "Value" ? transform.parent.name : obj.name) + ": " + text.text);
         }
         else if (obj.GetComponent<Button>() is Button button && obj.GetComponent<SpinnerController>() == null)
         {

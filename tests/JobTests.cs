@@ -70,7 +70,7 @@ public class JobTests
         using Play play = new Play().Start(null);
         play.Do("newlanguage 2");
         Assert.Contains("NicknameLabel: SURNOM", play.Screen);
-        Assert.Contains("Label: JOUER", play.Screen);
+        Assert.Contains("PlayButton: JOUER", play.Screen);
 
         play.Do("newnickname ");
         Assert.Contains("NewNicknameInput: [] #FF0000", play.Screen);
@@ -82,7 +82,7 @@ public class JobTests
         play.Do("newnickname Alice");
         play.Run(0.1f);
         Assert.DoesNotContain("NewNicknameInput", play.Screen);
-        Assert.Contains("Label: TOURNER", play.Screen);
+        Assert.Contains("SpinButton: TOURNER", play.Screen);
         Assert.Equal("Alice", play.server.Players.Single().nickname);
         Assert.Equal("Alice", PlayerPrefs.GetString("nickname", ""));
     }
@@ -279,7 +279,7 @@ public class MoreJobTests
         Assert.Contains("MusicToggle: off", screen);
         Assert.Contains("SoundEffectsToggle: off", screen);
         Assert.Contains("LanguageList: ITALIAN (", screen);
-        Assert.Contains("Label: GIRARE", screen);
+        Assert.Contains("SpinButton: GIRARE", screen);
         Assert.Contains("Sounds: \n", screen);
     }
 
