@@ -5,12 +5,9 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static string appId { get; private set; }
-
         // Starts the app's ad session: one rewarded video ad for the app, as the plug-in keeps.
         public static void Initialize(string appId)
         {
-            MobileAds.appId = appId;
             RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
         }
     }

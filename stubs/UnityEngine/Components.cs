@@ -28,7 +28,6 @@ namespace UnityEngine
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
     }
 
     public class Animator : Behaviour
