@@ -91,6 +91,9 @@ public class JobTests
     public void SpinRoundScoresThePickTimesTheMultiplier()
     {
         using Play play = new Play().Start();
+        play.Player("Tester").currentMultiplier = 3;
+        play.Start(null);
+        Assert.Contains("MultiplierValue: 3.00", play.Screen);
         play.Do("spin");
         play.Run(0.1f);
         Assert.Contains("EnergyValue: 49", play.Screen);
@@ -103,7 +106,8 @@ public class JobTests
         play.Run(2.2f);
         SpinnerController picked = play.Game.activeSpinners[1];
         GameServer.Player player = play.Player("Tester");
-        Assert.Equal(picked.GetValue(), player.currentScore);
+        Assert.Equal(picked.GetValue() * 3, player.currentScore);
+        Assert.Equal("3.00", picked.multiplierTextValue.text);
         Assert.Equal(1, player.totalSpins);
         Assert.Equal(49, player.energy);
         Assert.Contains("ScoreValue: $ " + player.currentScore.ToString("n0"), play.Screen);
@@ -112,7 +116,7 @@ public class JobTests
         switch (picked.spinnerType)
         {
             case SpinnerController.SpinnerType.GOOD:
-                Assert.Contains("MultiplierValue: 2.00", play.Screen);
+                Assert.Contains("MultiplierValue: 4.00", play.Screen);
                 Assert.Contains("Particles: Celebration", play.Screen);
                 break;
             case SpinnerController.SpinnerType.BAD:
@@ -120,7 +124,7 @@ public class JobTests
                 Assert.Contains("Spin_Bad_Start", play.Screen);
                 break;
             default:
-                Assert.Contains("MultiplierValue: 1.00", play.Screen);
+                Assert.Contains("MultiplierValue: 3.00", play.Screen);
                 Assert.Contains("Spin_Med", play.Screen);
                 break;
         }
