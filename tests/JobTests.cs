@@ -149,14 +149,18 @@ public class JobTests
     {
         using Play play = new Play(s => { s.maxUserEnergy = 2; s.energyRegenMilli = 2000; }).Start();
         play.SpinAndPick(3);
-        Assert.Contains("EnergyTimer: 00:0", play.Screen);
-        string before = play.scene.energy.energyTimerText.text;
+        Text timer = play.scene.energy.energyTimerText;
+        Assert.Equal("00:02", timer.text);
+        while (timer.text == "00:02")
+        {
+            play.Run(0.05f);
+        }
 
         play.Do("focus off");
         Thread.Sleep(1100);
         play.Do("focus on");
         play.Run(0.05f);
-        Assert.True(string.CompareOrdinal(play.scene.energy.energyTimerText.text, before) < 0);
+        Assert.Equal("00:00", timer.text);
 
         for (int i = 0; i < 100 && !play.Screen.Contains("EnergyValue: 2"); i++)
         {
