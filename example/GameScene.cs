@@ -538,6 +538,11 @@ public class GameScene
         GameObject obj = transform.gameObject;
         Image image = obj.GetComponent<Image>();
         string color = image != null && ColorName(image.color) != "#FFFFFF" ? " " + ColorName(image.color) : "";
+        if (obj.GetComponent<RankItemController>() is RankItemController rank)
+        {
+            screen.AppendLine(rank.rankText.text + ". " + rank.nicknameText.text + " " + rank.scoreText.text);
+            return;
+        }
         if (obj.GetComponent<Text>() is Text text && text.text.Length > 0)
         {
             screen.AppendLine((obj.name == "Label" || obj.name == "Value" ? transform.parent.name : obj.name) + ": " + text.text);
