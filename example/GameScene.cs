@@ -24,7 +24,6 @@ public class GameScene
     public Button playButton;
     public Button[] tabButtons;
     public Button closeLeaderboardsButton;
-    public ThermometerController energyBar;
     Transform canvas;
 
     public GameScene(string serverUrl, string aesKey)
@@ -157,7 +156,7 @@ public class GameScene
         energy.energyTimerText.gameObject.SetActive(false);
         energy.bonusEnergyContainer = Node("BonusEnergy", energyObj.transform, false);
         energy.bonusEnergyText = Label("BonusEnergyValue", energy.bonusEnergyContainer.transform, "0");
-        energyBar = Node("EnergyBar", energyObj.transform).AddComponent<ThermometerController>();
+        ThermometerController energyBar = Node("EnergyBar", energyObj.transform).AddComponent<ThermometerController>();
         energyBar.thermometer = (RectTransform)Node("EnergyBarFill", energyBar.transform).transform;
         energyBar.isVerticle = false;
         game.energyButton = energyButton = MakeButton("EnergyButton", hud.transform, null, () => energy.AddBonusEnergy(EnergyController.adRewardBonusAmount));
@@ -229,7 +228,7 @@ public class GameScene
         Localized("NicknameLabel", page, LanguageManager._string.nickname);
         InputField input = Input("NewNicknameInput", page);
         Localized("MaxCharsLabel", page, LanguageManager._string.maxChars20);
-        Dropdown languages = LanguageList("NewUserLanguage", page, Enum.GetNames(typeof(LanguageManager.Languages)));
+        Dropdown languages = LanguageList("NewUserLanguage", page);
         playButton = MakeButton("PlayButton", page, LanguageManager._string.play, () => settings.CreateNewUser());
         GameObject panel = game.settingPanel = Node("SettingsPanel", canvas);
         settings = game.settingsManager = panel.AddComponent<SettingsManager>();
@@ -304,7 +303,7 @@ public class GameScene
         settings.effectsToggle = Node("SoundEffectsToggle", window).AddComponent<Toggle>();
         settings.effectsToggle.onValueChanged.AddListener(on => settings.EffectEnabledWasChanged());
         Localized("LanguageLabel", window, LanguageManager._string.language);
-        settings.languesDropdown = LanguageList("LanguageList", window, Enum.GetNames(typeof(LanguageManager.Languages)));
+        settings.languesDropdown = LanguageList("LanguageList", window);
         settings.languesDropdown.onValueChanged.AddListener(v => settings.LanguageWasChanged());
         settings.closeSettingsBtn = MakeButton("CloseSettings", window, null, () =>
         {
@@ -387,10 +386,10 @@ public class GameScene
         return input;
     }
 
-    static Dropdown LanguageList(string name, Transform parent, string[] options)
+    static Dropdown LanguageList(string name, Transform parent)
     {
         Dropdown dropdown = Node(name, parent).AddComponent<Dropdown>();
-        dropdown.options = options.Select(o => new Dropdown.OptionData(o.ToUpperInvariant())).ToList();
+        dropdown.options = Enum.GetNames(typeof(LanguageManager.Languages)).Select(o => new Dropdown.OptionData(o.ToUpperInvariant())).ToList();
         return dropdown;
     }
 

@@ -137,7 +137,7 @@ public class GameServer
 
     int Answer(string path, string body, string token, out string answer)
     {
-        answer = Json(new Dictionary<string, object> { { "status", "error" } });
+        answer = Status("error");
         DateTime now = DateTime.Now;
         try
         {
@@ -191,13 +191,13 @@ public class GameServer
                     }
                     user.nicknameChanges.Add(now);
                     user.nickname = nickname;
-                    answer = Json(new Dictionary<string, object> { { "status", "ok" } });
+                    answer = Status("ok");
                     return 200;
                 case "api/users/update":
                     JsonElement spin = Decrypt(body);
                     if (user.energy + user.bonusEnergy <= 0)
                     {
-                        answer = Json(new Dictionary<string, object> { { "status", "no energy" } });
+                        answer = Status("no energy");
                         return 200;
                     }
                     Spin(user, spin.GetProperty("type").GetInt32(), spin.GetProperty("value").GetInt64(), now);
@@ -208,7 +208,7 @@ public class GameServer
                     Decrypt(body).GetProperty("date").GetString();
                     if (user.bonusEnergy >= maxBonusEnergy)
                     {
-                        answer = Json(new Dictionary<string, object> { { "status", "bonusEnergyFull" } });
+                        answer = Status("bonusEnergyFull");
                         return 200;
                     }
                     user.bonusEnergy += adRewardBonusAmount;
@@ -340,6 +340,11 @@ public class GameServer
             byte[] plain = aes.DecryptCbc(packaged.AsSpan(16), packaged.AsSpan(0, 16));
             return JsonDocument.Parse(plain).RootElement;
         }
+    }
+
+    static string Status(string status)
+    {
+        return Json(new Dictionary<string, object> { { "status", status } });
     }
 
     static string Json(Dictionary<string, object> value)

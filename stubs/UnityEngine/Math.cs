@@ -29,11 +29,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")";
-        }
     }
 
     public struct Vector3
@@ -104,11 +99,6 @@ namespace UnityEngine
         {
             return new Vector3(v.X, v.Y, v.Z);
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")";
-        }
     }
 
     public struct Color
@@ -143,11 +133,6 @@ namespace UnityEngine
         public static Color red
         {
             get { return new Color(1f, 0f, 0f, 1f); }
-        }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r.ToString("0.000") + ", " + g.ToString("0.000") + ", " + b.ToString("0.000") + ", " + a.ToString("0.000") + ")";
         }
     }
 

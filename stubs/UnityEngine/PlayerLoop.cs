@@ -13,6 +13,7 @@ namespace UnityEngine
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> destroyQueue = new List<Object>();
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static bool loaded;
 
         class Invocation
@@ -26,11 +27,7 @@ namespace UnityEngine
         // Quits the running scene (every object is destroyed) and starts an empty one at time zero.
         public static void Reset()
         {
-            foreach (GameObject gameObject in objects)
-            {
-                gameObject.destroyed = true;
-                gameObject.components.ForEach(c => c.destroyed = true);
-            }
+            objects.ForEach(MarkDestroyed);
             objects.Clear();
             invokes.Clear();
             coroutines.Clear();
@@ -57,11 +54,6 @@ namespace UnityEngine
             return objects.SelectMany(o => o.components).OfType<T>().ToList();
         }
 
-        static List<MonoBehaviour> Behaviours()
-        {
-            return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-        }
-
         // Runs one frame of deltaTime seconds: the scene's Awake on the first frame, then Start, Update, invokes, coroutines and destroys.
         public static void Step(float deltaTime)
         {
@@ -77,7 +69,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
 
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in FindAll<MonoBehaviour>())
             {
                 if (!behaviour.started && !behaviour.destroyed && behaviour.isActiveAndEnabled)
                 {
@@ -85,7 +77,7 @@ namespace UnityEngine
                     SendMessage(behaviour, "Start");
                 }
             }
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in FindAll<MonoBehaviour>())
             {
                 if (behaviour.started && !behaviour.destroyed && behaviour.isActiveAndEnabled)
                 {
@@ -124,12 +116,14 @@ namespace UnityEngine
                 DestroyNow(obj);
             }
             destroyQueue.Clear();
+            invokes.RemoveAll(i => i.target.destroyed);
+            coroutines.RemoveAll(c => c.owner.destroyed);
         }
 
         // Sends OnApplicationFocus to every active behaviour, as when the player's window gains or loses focus.
         public static void Focus(bool hasFocus)
         {
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in FindAll<MonoBehaviour>())
             {
                 if (behaviour.isActiveAndEnabled)
                 {
@@ -164,10 +158,13 @@ namespace UnityEngine
             {
                 return;
             }
-            MethodInfo method = null;
-            for (Type type = target.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
+            if (!messages.TryGetValue((target.GetType(), methodName), out MethodInfo method))
             {
-                method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null);
+                for (Type type = target.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
+                {
+                    method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null);
+                }
+                messages[(target.GetType(), methodName)] = method;
             }
             if (method == null)
             {
@@ -281,12 +278,15 @@ namespace UnityEngine
             {
                 DestroyNow(child.gameObject);
             }
-            gameObject.destroyed = true;
-            gameObject.components.ForEach(c => c.destroyed = true);
+            MarkDestroyed(gameObject);
             gameObject.transform.SetParent(null, false);
             objects.Remove(gameObject);
-            invokes.RemoveAll(i => i.target.destroyed);
-            coroutines.RemoveAll(c => c.owner.destroyed);
+        }
+
+        static void MarkDestroyed(GameObject gameObject)
+        {
+            gameObject.destroyed = true;
+            gameObject.components.ForEach(c => c.destroyed = true);
         }
     }
 }

@@ -54,11 +54,7 @@ public class NetworkManager : MonoBehaviour
 
             yield return request.SendWebRequest();
 
-            if (request.result == UnityWebRequest.Result.ConnectionError)
-            {
-                onFailure(GameManager.instance.GetLocalizedString(LanguageManager._string.unableToContactServer));
-            }
-            else if (request.responseCode == 400)
+            if (request.responseCode == 400)
             {
                 onFailure(GameManager.instance.GetLocalizedString(LanguageManager._string.badServerRequest));
             }
