@@ -50,6 +50,9 @@ public static class Program
         double last = 0;
         while (true)
         {
+            double now = clock.Elapsed.TotalSeconds;
+            PlayerLoop.Step((float)(now - last));
+            last = now;
             while (commands.TryDequeue(out string command))
             {
                 if (command == "quit")
@@ -57,11 +60,15 @@ public static class Program
                     return;
                 }
                 Console.WriteLine("> " + command);
-                Console.WriteLine(scene.Command(command));
+                try
+                {
+                    Console.WriteLine(scene.Command(command));
+                }
+                catch (Exception e)
+                {
+                    UnityEngine.Debug.LogError(e);
+                }
             }
-            double now = clock.Elapsed.TotalSeconds;
-            PlayerLoop.Step((float)(now - last));
-            last = now;
             Thread.Sleep(20);
         }
     }
