@@ -89,10 +89,11 @@ public class NetworkManager : MonoBehaviour
     public string PackageAesRequestBody(ServerRequestBody requestBody)
     {
         using (Aes aes = Aes.Create())
+        using (SHA256 sha256 = SHA256.Create())
+        using (ICryptoTransform encryptor = aes.CreateEncryptor(sha256.ComputeHash(Encoding.UTF8.GetBytes(aesKey)), aes.IV))
         {
-            aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(aesKey));
             byte[] plain = Encoding.UTF8.GetBytes(requestBody.GetJsonRequestBody());
-            byte[] cipher = aes.EncryptCbc(plain, aes.IV);
+            byte[] cipher = encryptor.TransformFinalBlock(plain, 0, plain.Length);
 
             byte[] packaged = new byte[aes.IV.Length + cipher.Length];
             aes.IV.CopyTo(packaged, 0);
