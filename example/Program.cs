@@ -53,7 +53,7 @@ public static class Program
             double now = clock.Elapsed.TotalSeconds;
             PlayerLoop.Step((float)(now - last));
             last = now;
-            while (commands.TryDequeue(out string command))
+            if (commands.TryDequeue(out string command))
             {
                 if (command == "quit")
                 {
