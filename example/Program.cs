@@ -32,9 +32,10 @@ public static class Program
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
-                if (line.StartsWith("wait "))
+                if (line.StartsWith("wait ") && double.TryParse(line.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds)
+                    && seconds >= 0 && seconds < int.MaxValue / 1000)
                 {
-                    Thread.Sleep(TimeSpan.FromSeconds(double.Parse(line.Substring(5), CultureInfo.InvariantCulture)));
+                    Thread.Sleep(TimeSpan.FromSeconds(seconds));
                 }
                 else if (line.Trim().Length > 0)
                 {

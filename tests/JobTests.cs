@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -42,6 +44,16 @@ public class JobTests
         using (Play outdated = new Play(s => s.minVersion = 2).Start(null))
         {
             Assert.Contains("Message: APPLICATION IS OUTDATED, PLEASE UPDATE", outdated.Screen);
+        }
+        using (Play typed = new Play())
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            Console.SetIn(new StringReader("wait soon\nquit\n"));
+            Program.Main(new[] { "--server", typed.server.Url, "--prefs", typed.prefs });
+            Console.SetOut(console);
+            Assert.Contains("> wait soon\ncommands:", output.ToString());
         }
     }
 
