@@ -59,7 +59,7 @@ public class GameScene
 
         game.TitlePage = Node("TitlePage", canvas);
         Text logo = Label("Logo", game.TitlePage.transform, "SPIN");
-        logo.gameObject.AddComponent<ColorManiputalor>().text = logo;
+        logo.gameObject.AddComponent<ColorManipulator>().text = logo;
         TextAnimator tagline = Label("Tagline", game.TitlePage.transform, "PICK THE GOOD ONE").gameObject.AddComponent<TextAnimator>();
         tagline.changeScale = true;
         tagline.finalScale = new Vector3(1.5f, 1.5f, 1f);

@@ -505,7 +505,7 @@ public class GameManager : MonoBehaviour
                     instance.audioController.EnableSoundEffect((int)AudioController._EffectIndex.Gameover);
                     instance.audioController.EnableSoundEffect((int)AudioController._EffectIndex.Spin_Bad_End);
                 }
-                if (lastMultiplier > 2)
+                else if (lastMultiplier > 2)
                 {
                     instance.audioController.EnableSoundEffect((int)AudioController._EffectIndex.Spin_Bad_End);
                 }

@@ -206,6 +206,8 @@ public class JobTests
     public void BonusEnergyEndsInItsOwnMessageWhenFullNotLoadedOrClosedEarly()
     {
         using Play play = new Play(s => s.maxBonusEnergy = 10).Start();
+        new GameObject("ReloadedAds").AddComponent<AdsManager>();
+        play.Run(0.1f);
         GoogleMobileAds.Api.RewardBasedVideoAd.Instance.failToLoad = true;
         play.Do("energy");
         Assert.Contains("Message: Could Not Load Ad", play.Screen);
@@ -265,6 +267,14 @@ public class MoreJobTests
         play.Do("tab 1");
         play.Run(0.1f);
         Assert.Equal(new[] { "1 Alice 900", "2 Bob 0" }, Rows(boards.highContainer));
+
+        alice.highMultiplier = 6;
+        play.Do("tab 3");
+        LeaderboardManager.leaderboardValidForSecs = -1;
+        play.Do("closeleaderboards");
+        play.Do("leaderboards");
+        play.Run(0.1f);
+        Assert.Equal(new[] { "1 Alice 6", "2 Bob 1" }, Rows(boards.singleContainer));
 
         play.server.Stop();
         play.Do("tab 2");
@@ -351,7 +361,11 @@ public class MoreJobTests
         AudioSource reveal = audio.soundEffects[(int)AudioController._EffectIndex.Reveal].GetAudioSource();
         audio.EnableSoundEffect((int)AudioController._EffectIndex.Reveal);
         Assert.True(reveal.isPlaying);
-        play.Run(1.1f);
+        play.Run(0.6f);
+        audio.EnableSoundEffect((int)AudioController._EffectIndex.Reveal);
+        play.Run(0.6f);
+        Assert.True(reveal.isPlaying);
+        play.Run(0.5f);
         Assert.False(reveal.isPlaying);
 
         AudioSource award = audio.soundEffects[(int)AudioController._EffectIndex.Award].GetAudioSource();

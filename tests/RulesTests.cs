@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine.UI;
 using UnityEngine;
@@ -11,7 +12,10 @@ public class MyJSONTests
     [Fact]
     public void ReadsNestedObjectsArraysNumbersAndNull()
     {
-        MyJSON json = new MyJSON().Initialize("{\"status\":\"ok\",\"config\":{\"MAX\":50,\"RATE\":1.5},\"list\":[{\"n\":\"a\"},{\"n\":\"b\"}],\"nothing\":null,\"neg\":-300}");
+        CultureInfo device = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        MyJSON json = new MyJSON().Initialize("{\"status\":\"ok\",\"config\":{\"MAX\":50,\"RATE\":1.5},\"list\":[{\"n\":\"a\"},{\"n\":\"b\"}],\"nothing\":null,\"neg\":-300,\"none\":[]}");
+        CultureInfo.CurrentCulture = device;
 
         Assert.Equal("ok", json.GetObject("status").GetString());
         Assert.Equal(50, json.GetObject("config").GetObject("MAX").GetInt());
@@ -20,6 +24,7 @@ public class MyJSONTests
         Assert.Null(json.GetObject("nothing"));
         Assert.Equal(-300, json.GetObject("neg").GetInt());
         Assert.Equal(7, json.GetObject("status").GetInt(7));
+        Assert.Empty(json.GetObject("none").GetArray());
     }
 }
 
@@ -211,9 +216,9 @@ public class VisualRulesTests
     }
 
     [Fact]
-    public void ColorManiputalorStepsUpDownAndBackForth()
+    public void ColorManipulatorStepsUpDownAndBackForth()
     {
-        ColorManiputalor colors = new GameObject("Colors").AddComponent<ColorManiputalor>();
+        ColorManipulator colors = new GameObject("Colors").AddComponent<ColorManipulator>();
         Color32 color = colors.GetColor(new Color32(252, 3, 0, 255));
         Assert.Equal((255, 3, 0), (color.r, color.g, color.b));
         color = colors.GetColor(color);
@@ -221,7 +226,7 @@ public class VisualRulesTests
         color = colors.GetColor(color);
         Assert.Equal((255, 0, 5), (color.r, color.g, color.b));
 
-        colors.algorithm = ColorManiputalor.ColorManipulatorType.BackForth;
+        colors.algorithm = ColorManipulator.ColorManipulatorType.BackForth;
         colors.backForth1 = new Color32(10, 10, 10, 255);
         colors.backForth2 = new Color32(12, 10, 10, 255);
         color = colors.GetColor(new Color32(9, 11, 10, 255));

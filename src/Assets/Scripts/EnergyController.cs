@@ -69,6 +69,11 @@ public class EnergyController : MonoBehaviour
 
                     // Setting energy timer and floor clamping, will floor it next update;
                     timeLeft = (timeLeft - elapsedTimeSinceFocusLost) < 0.0f ? 0.0f : (timeLeft - elapsedTimeSinceFocusLost);
+                    if (invoking)
+                    {
+                        CancelInvoke("CheckEnergyTime");
+                        Invoke("CheckEnergyTime", timeLeft);
+                    }
 
                     lostFocus = false;
                 }
@@ -135,11 +140,11 @@ public class EnergyController : MonoBehaviour
             // User has disabled energy timer production and is unable to retrieve more energy
             if (returnedUserInfo.GetObject("status").GetString().Equals("bonusEnergyFull"))
             {
-                UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
+                scoreController.ShowUnsuccessfullRequestDialog(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
             }
             else
             {
-                UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.badServerRequest));
+                scoreController.ShowUnsuccessfullRequestDialog(GameManager.instance.GetLocalizedString(LanguageManager._string.badServerRequest));
             }
         }
     }
@@ -313,7 +318,7 @@ public class EnergyController : MonoBehaviour
         }
         else
         {
-            UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
+            scoreController.ShowUnsuccessfullRequestDialog(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
             CanceledReward("Exhausted Bonus Energy");
         }
     }
@@ -333,7 +338,7 @@ public class EnergyController : MonoBehaviour
         }
         else
         {
-            UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
+            scoreController.ShowUnsuccessfullRequestDialog(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
         }
     }
 
@@ -376,12 +381,12 @@ public class EnergyController : MonoBehaviour
             if (returnedUserInfo.GetObject("status").GetString().Equals("bonusEnergyFull"))
             {
                 CanceledReward("Exhausted Bonus Energy");
-                UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
+                scoreController.ShowUnsuccessfullRequestDialog(GameManager.instance.GetLocalizedString(LanguageManager._string.maxBonusEnergyReached));
 
             }
             else
             {
-                UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.badServerRequest));
+                scoreController.ShowUnsuccessfullRequestDialog(GameManager.instance.GetLocalizedString(LanguageManager._string.badServerRequest));
                 CanceledReward("Server Error");
             }
         }

@@ -75,7 +75,8 @@ public class SpinnerController : MonoBehaviour
         }
         currentValue = value;
 
-        if(value < 0)
+        negativeValue = false;
+        if(updateValueIncrement < 0)
         {
             negativeValue = true;
         }

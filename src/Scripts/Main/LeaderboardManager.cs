@@ -60,6 +60,12 @@ public class LeaderboardManager : MonoBehaviour
             case 0:
                 GetHighLowScore();
                 break;
+            case 1:
+                GetHighLowSingleScore();
+                break;
+            case 2:
+                GetHighMultiplier();
+                break;
         }
     }
 
@@ -91,11 +97,15 @@ public class LeaderboardManager : MonoBehaviour
         try
         {
             savedLeaderboardData.Add("score", myJSON.GetObject("leaderboards").GetObject("score"));
-            DisplayScore();
+            if (lastActiveLeaderboard == 0)
+            {
+                DisplayScore();
+            }
         }
         catch (Exception exc)
         {
             Debug.Log("Missing fields : " + exc.StackTrace);
+            UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.unableToProcessServerResponse));
         }
     }
 
@@ -173,11 +183,15 @@ public class LeaderboardManager : MonoBehaviour
         try
         {
             savedLeaderboardData.Add("singleScore", myJSON.GetObject("leaderboards").GetObject("singleScore"));
-            DisplaySingleScore();
+            if (lastActiveLeaderboard == 1)
+            {
+                DisplaySingleScore();
+            }
         }
         catch (Exception exc)
         {
             Debug.Log("Missing fields : " + exc.StackTrace);
+            UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.unableToProcessServerResponse));
         }
     }
 
@@ -256,11 +270,15 @@ public class LeaderboardManager : MonoBehaviour
         try
         {
             savedLeaderboardData.Add("highMultiplier", myJSON.GetObject("leaderboards").GetObject("highMultiplier"));
-            DisplayHighMultiplier();
+            if (lastActiveLeaderboard == 2)
+            {
+                DisplayHighMultiplier();
+            }
         }
         catch (Exception exc)
         {
             Debug.Log("Missing fields : " + exc.StackTrace);
+            UnssuccesfullServerRequest(GameManager.instance.GetLocalizedString(LanguageManager._string.unableToProcessServerResponse));
         }
     }
 
@@ -308,6 +326,7 @@ public class LeaderboardManager : MonoBehaviour
             unsuccessfulServerRequestContainer.SetActive(true);
         }
         unsuccessfulServerRequestMessage.text = message;
+        scoreRetrieved = singleScoreRetrieved = multiplierRetrieved = false;
     }
 
     public void HideUnsuccessfulServerRequestContainer()
@@ -363,7 +382,7 @@ public class MyJSON
         {
             if (isFloat)
             {
-                floatValue = float.Parse(stringValue);
+                floatValue = float.Parse(stringValue, System.Globalization.CultureInfo.InvariantCulture);
                 floatSet = true;
             }
             else
@@ -808,7 +827,7 @@ public class MyJSON
                     }
                     else if (jsonStringObject[k] == '}' || jsonStringObject[k] == ']')
                     {
-                        if (!beginParse)
+                        if (!beginParse && k > beginSpecialCharacter + 1)
                         {
                             string tempSubString = jsonStringObject.Substring(beginSpecialCharacter + 1, k - beginSpecialCharacter - 1);
 

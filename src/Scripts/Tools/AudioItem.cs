@@ -74,7 +74,7 @@ public class AudioItem : MonoBehaviour {
 
             if (peakPercentage2 < peakPercentage1 || peakPercentage2 > 1)
             {
-                peakPercentage2 = 0.75f;
+                peakPercentage2 = Mathf.Max(0.75f, peakPercentage1);
             }
 
             peakTime2 = audioLength * peakPercentage2;
@@ -102,6 +102,8 @@ public class AudioItem : MonoBehaviour {
     public void Activate()
     {
        
+            CancelInvoke("Deactivate");
+            CancelInvoke("UpdateVolume");
             active = true;
 
             if (useSpringAudio)

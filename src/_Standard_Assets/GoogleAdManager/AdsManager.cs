@@ -27,6 +27,7 @@ public class AdsManager : MonoBehaviour {
 			instance = this; 
 		} else if (instance != this) {
 			Destroy(gameObject); 
+			return;
 		}
 
 		InitializeAds ();

@@ -97,6 +97,9 @@ public class Wiggle : MonoBehaviour {
 		xRotator = xRotationSpeed;
 		yRotator = yRotationSpeed;
 		zRotator = zRotationSpeed;
+		xIncreasing = xRotationSpeed > 0;
+		yIncreasing = yRotationSpeed > 0;
+		zIncreasing = zRotationSpeed > 0;
 
 		minXRotation = maxXRotation * -1;
 		minYRotation = maxYRotation * -1;
@@ -175,7 +178,7 @@ public class Wiggle : MonoBehaviour {
 				float eulerRot_y = (eulerRot.y > 180) ? eulerRot.y - 360 : eulerRot.y;
 				float eulerRot_z = (eulerRot.z > 180) ? eulerRot.z - 360 : eulerRot.z;
 
-				if (xRotationSpeed > 0) {
+				if (xRotationSpeed != 0) {
 					if (eulerRot_x >= maxXRotation && xIncreasing) {
 						xRotator *= -1;
 						xIncreasing = false;
@@ -185,7 +188,7 @@ public class Wiggle : MonoBehaviour {
 					}
 				}
 
-				if (yRotationSpeed > 0) {
+				if (yRotationSpeed != 0) {
 					if (eulerRot_y >= maxYRotation && yIncreasing) { 
 						yRotator *= -1;
 						yIncreasing = false;
@@ -195,7 +198,7 @@ public class Wiggle : MonoBehaviour {
 					}
 				}
 
-				if (zRotationSpeed > 0) {
+				if (zRotationSpeed != 0) {
 					if (eulerRot_z >= maxZRotation && zIncreasing) {
 						zRotator *= -1;
 						zIncreasing = false;

@@ -55,7 +55,7 @@ public static class Portuguese
 
             temp.Add(LanguageManager._string.reachedServerRequestLimit, "LIMITE DE SOLICITAÇÕES PARA O SERVIDOR ATINGIDO");
 
-            temp.Add(LanguageManager._string.badServerRequest, "INCAPAZ DE PROCESSAR A RESPOSTA DO SERVIDOR");
+            temp.Add(LanguageManager._string.badServerRequest, "SOLICITAÇÃO INVÁLIDA AO SERVIDOR");
 
             temp.Add(LanguageManager._string.chinese, "CHINÊS");
 

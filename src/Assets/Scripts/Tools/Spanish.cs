@@ -38,9 +38,9 @@ public static class Spanish
 
             temp.Add(LanguageManager._string.highestMultipierReached, "MULTIPLICADOR MÁS ALTO ALCANZADO");
 
-            temp.Add(LanguageManager._string.highestSingleSpin, "GIRO MAIS VALIOSO");
+            temp.Add(LanguageManager._string.highestSingleSpin, "GIRO MÁS VALIOSO");
 
-            temp.Add(LanguageManager._string.lowestSingleSpin, "GIRO MAIS PERDEDOR");
+            temp.Add(LanguageManager._string.lowestSingleSpin, "GIRO MÁS PERDEDOR");
 
             temp.Add(LanguageManager._string.lowScore, "PUNTUACIÓN BAJO");
             

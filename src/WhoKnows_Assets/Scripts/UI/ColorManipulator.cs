@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ColorManiputalor : MonoBehaviour {
+public class ColorManipulator : MonoBehaviour {
 
 	[Header("Either can be null")]
 	public Text text;
