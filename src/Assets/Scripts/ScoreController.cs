@@ -20,7 +20,7 @@ public class ScoreController : MonoBehaviour
     public Canvas canvas;
     private RectTransform rectTransform;
     private NetworkManager networkManager;
-    private MultiplierController multiplayerController;
+    private MultiplierController multiplierController;
     private EnergyController energyController; 
 
 
@@ -29,7 +29,7 @@ public class ScoreController : MonoBehaviour
         rectTransform = GetComponent<RectTransform>();
         defaultColor = textValue.color;
         networkManager = GameManager.instance.networkManager;
-        multiplayerController = GameManager.instance.multiplierController;
+        multiplierController = GameManager.instance.multiplierController;
         energyController = GameManager.instance.energyController;
     }
 
@@ -129,7 +129,7 @@ public class ScoreController : MonoBehaviour
                 highScore = userInfo.GetObject("highScore").GetInt();
                 highScoreTextValue.text = "$ " + highScore.ToString("n0");
 
-                multiplayerController.UpdateMultiplier(userInfo.GetObject("currentMultiplier").GetInt());
+                multiplierController.UpdateMultiplier(userInfo.GetObject("currentMultiplier").GetInt());
             }
             catch (System.Exception e)
             {
