@@ -107,7 +107,7 @@ public class SettingsManager : MonoBehaviour
         //in the event its not settings screen language dropdown, but hte initial bounty page
         if(languesDropdown != null)
         {
-            int languageStringsInitialIndex = 19;
+            int languageStringsInitialIndex = (int)LanguageManager._string.chinese;
             for(int i = 0; i < languesDropdown.options.Count; i++)
             {
                 languesDropdown.options[i].text = languageManager.GetLocalizedString(languageStringsInitialIndex);
