@@ -210,7 +210,7 @@ public class EnergyController : MonoBehaviour
             {
                 DateTime dateTimeNow = DateTime.Now;
 
-                int secsToNextEnergy = (int)(energyRegenMilli / 1000) - (int)(dateTimeNow - updatedDateTime).TotalSeconds;
+                int secsToNextEnergy = energyRegenMilli / 1000 - (int)(dateTimeNow - updatedDateTime).TotalSeconds;
 
                 if (!timerIsRunning)
                 {
